@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using HARDMonitor;
-using HARDMonitor.LogSettings;
+using static HARDMonitor.LogSettings;
 using HARDMonitor.IO;
 using System.Management;
 

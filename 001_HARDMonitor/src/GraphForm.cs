@@ -5,7 +5,6 @@ using ZedGraph;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
-using HARDMonitor.IO.UI;
 using HARDMonitor.IO.Logger;
 using HARDMonitor.IO;
 using HARDMonitor;

@@ -1,0 +1,8 @@
+namespace HARDMonitor
+{
+	public enum ComputerComponentType
+	{
+		Processor,
+		NetworkAdapter
+	}
+}
