@@ -47,14 +47,6 @@ namespace HARDMonitor
             SingleLogger.singleLogger.Log("HARDMonitor Settings SQL Manager", fail.Message, Logger.Name(Logger.Severity.Error));
         }
 
-        /// <summary>
-        /// Escapes a name so it can be placed safely between square brackets in SQL text.
-        /// </summary>
-        static string EscapeIdentifier(string paramName)
-        {
-            return paramName.Replace("]", "]]");
-        }
-
         public void CloseDatabaseConnection(bool paramClearPool)
         {
             try
@@ -166,7 +158,7 @@ namespace HARDMonitor
         public void DeleteComputerLogSettings(string paramComputerIdentificator)
         {
             ExecuteNonQuery("DELETE FROM tblLogSettings WHERE ComputerToLogID IN (SELECT ID FROM tblComputers WHERE ComputerIdentificator = @ComputerIdentificator); " +
-                            "DROP TABLE IF EXISTS [dbo].[" + EscapeIdentifier(paramComputerIdentificator) + "]", paramComputerIdentificator);
+                            "DROP TABLE IF EXISTS [dbo].[" + GraphDataCollector.EscapeIdentifier(paramComputerIdentificator) + "]", paramComputerIdentificator);
         }
 
         void ExecuteNonQuery(string paramCommandText, string paramComputerIdentificator)
@@ -319,11 +311,11 @@ namespace HARDMonitor
                         _sqlComm.ExecuteNonQuery();
                         _sqlComm.Dispose();
 
-                        strColumns += ", [" + EscapeIdentifier(cmgr.StorageColumnName) + "] float NULL";
+                        strColumns += ", [" + GraphDataCollector.EscapeIdentifier(cmgr.StorageColumnName) + "] float NULL";
                     }
                 }
 
-                SqlCommand _sqlCommTable = CreateCommand("CREATE TABLE [dbo].[" + EscapeIdentifier(paramComputerIdentificator) + "] (CaptureMoment datetime NOT NULL" + strColumns + ")");
+                SqlCommand _sqlCommTable = CreateCommand("CREATE TABLE [dbo].[" + GraphDataCollector.EscapeIdentifier(paramComputerIdentificator) + "] (CaptureMoment datetime NOT NULL" + strColumns + ")");
                 _sqlCommTable.ExecuteNonQuery();
                 _sqlCommTable.Dispose();
             }

@@ -75,7 +75,7 @@ namespace HARDMonitor
         /// <summary>
         /// Escapes a name so it can be placed safely between square brackets in SQL text.
         /// </summary>
-        static string EscapeIdentifier(string paramName)
+        internal static string EscapeIdentifier(string paramName)
         {
             return paramName == null ? null : paramName.Replace("]", "]]");
         }
