@@ -458,6 +458,7 @@ namespace HARDMonitor
             if (listViewComputerList.SelectedItems.Count != 0)
             {
                 DatabaseManager.Instance.DeleteComputerFromDatabase(listViewComputerList.SelectedItems[0].Text);
+                m_intLastSelectedComputerIndex = -1;
                 PopulateComputers(DatabaseManager.Instance.GetInformationForAllKnownComputers(textBox2.Text));
                 foreach (Control ctrl in groupBox1.Controls)
                 {
@@ -546,7 +547,10 @@ namespace HARDMonitor
             frm.StartPosition = FormStartPosition.CenterParent;
 
             if (frm.ShowDialog() == DialogResult.OK)
+            {
+                m_intLastSelectedComputerIndex = -1;
                 PopulateComputers(DatabaseManager.Instance.GetInformationForAllKnownComputers());
+            }
         }
 
         private void textBox2_Enter(object sender, EventArgs e)

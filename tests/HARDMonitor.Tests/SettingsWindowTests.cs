@@ -143,6 +143,7 @@ namespace HARDMonitor.Tests
         public void RemoveDeletesTheComputerWithItsLogSettingsAndData()
         {
             DatabaseManager.Instance.AddComputerToDatabase("remove-host", "", "", "", false);
+            DatabaseManager.Instance.AddComputerToDatabase("remove-host-next", "", "", "", false);
             LogSettings.FormulaManager cpuLoad = DatabaseManager.Instance.GetAllFormulaManagerFromDatabase()[0];
             DatabaseManager.Instance.SaveComputerLogSettings("remove-host", new[] { new LogSettings(cpuLoad, new[] { new LogSettings.ComponentManager("CPU", "path", "CPULoad_0") }) });
             m_database.Execute("INSERT INTO [remove-host] (CaptureMoment, CPULoad_0) VALUES (@Moment, 5)", "@Moment", DateTime.Now);
@@ -150,9 +151,13 @@ namespace HARDMonitor.Tests
             using (frmHARDMonitorSettings form = ShowSettings())
             {
                 Select(form, "remove-host");
+                int removedRow = ComputerList(form).Items["remove-host"].Index;
                 FormAccess.Get<Button>(form, "btnRemove").PerformClick();
 
                 Assert.Null(ComputerList(form).Items["remove-host"]);
+                string nowInRow = ComputerList(form).Items[removedRow].Text;
+                Select(form, nowInRow);
+                Assert.Equal(nowInRow, FormAccess.Get<TextBox>(form, "textBoxIdentificator").Text);
             }
 
             Assert.Null(DatabaseManager.Instance.GetComputerInformation("remove-host"));
