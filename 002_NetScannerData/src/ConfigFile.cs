@@ -366,10 +366,14 @@ namespace NetScanner.Data
 					{
 						if(string.IsNullOrEmpty(strService) == false)
 						{
-							string strName = strService.Substring(1,strService.IndexOf(',')-1);
-							int intPort = Convert.ToInt32(strService.Substring(strService.IndexOf(", ")+1,strService.LastIndexOf(", ")-strService.IndexOf(", ")-1));
-							string strDescription = strService.Substring(strService.LastIndexOf(", ")+1,strService.Length-strService.LastIndexOf(", ")-2);
-							al.Add(new NetService(strName,intPort,System.Net.Sockets.ProtocolType.Tcp,strDescription));
+							try
+							{
+								string strName = strService.Substring(1,strService.IndexOf(',')-1);
+								int intPort = Convert.ToInt32(strService.Substring(strService.IndexOf(", ")+1,strService.LastIndexOf(", ")-strService.IndexOf(", ")-1));
+								string strDescription = strService.Substring(strService.LastIndexOf(", ")+1,strService.Length-strService.LastIndexOf(", ")-2);
+								al.Add(new NetService(strName,intPort,System.Net.Sockets.ProtocolType.Tcp,strDescription));
+							}
+							catch(Exception) {}
 						}
 					}
 				}
@@ -521,15 +525,19 @@ namespace NetScanner.Data
 					{
 						if(string.IsNullOrEmpty(strService) == false)
 						{
-							string strName = strService.Substring(1,strService.IndexOf(',')-1);
-							int intPort = Convert.ToInt32(strService.Substring(strService.IndexOf(", ")+1,strService.LastIndexOf(", ")-strService.IndexOf(", ")-1));
-							string strDescription = strService.Substring(strService.LastIndexOf(", ")+1,strService.Length-strService.LastIndexOf(", ")-2);
-
-							if(intPort == port)
+							try
 							{
-								service = new NetService(strName,intPort,System.Net.Sockets.ProtocolType.Tcp,strDescription);
-								return true;
+								string strName = strService.Substring(1,strService.IndexOf(',')-1);
+								int intPort = Convert.ToInt32(strService.Substring(strService.IndexOf(", ")+1,strService.LastIndexOf(", ")-strService.IndexOf(", ")-1));
+								string strDescription = strService.Substring(strService.LastIndexOf(", ")+1,strService.Length-strService.LastIndexOf(", ")-2);
+
+								if(intPort == port)
+								{
+									service = new NetService(strName,intPort,System.Net.Sockets.ProtocolType.Tcp,strDescription);
+									return true;
+								}
 							}
+							catch(Exception) {}
 						}
 					}
 				}
