@@ -36,8 +36,9 @@ namespace HARDMonitor
 
                 m_ptPseudoTable = paramPseudoTable;
             }
-            catch (Exception)
+            catch (Exception fail)
             {
+                SingleLogger.singleLogger.Log("HARDMonitor Service SQL Manager", fail.Message, Logger.Name(Logger.Severity.Error));
             }            
 	    }
 
@@ -90,6 +91,9 @@ namespace HARDMonitor
             try
             {
                 int intComputerDBId;
+                if (IsDatabaseConnectionClosed())
+                    OpenDatabaseConnection();
+
                 SqlCommand _sqlComm = new SqlCommand("GetIDForComputerIdentificator", m_sqlconnGraphDataBaseConnection);
                 _sqlComm.CommandType = CommandType.StoredProcedure;
                 _sqlComm.Parameters.AddWithValue("@ComputerIdentificator", paramComputerIdentificator);
@@ -249,7 +253,7 @@ namespace HARDMonitor
             _sqlComm.Parameters.AddWithValue("@ReadColumnName", paramReadColumnName);
             _sqlComm.Parameters.AddWithValue("@CompID", paramComputerDatabaseID);
 
-            return _sqlComm.ExecuteScalar().ToString();
+            return Convert.ToString(_sqlComm.ExecuteScalar());
         }
     }
 }

@@ -160,13 +160,13 @@ namespace HARDMonitor
                         label4.Visible = true;
 
                         m_dtGraphDataTable = m_GraphDataRetriever.GetGraphData(m_GraphPseudoTable.TableName, GetGraphParametersNames(), new DateTime(2000, 1, 1), DateTime.Now);
-                        m_dtpStartDate.Value = DateTime.Parse(m_dtGraphDataTable.Rows[0]["CaptureMoment"].ToString());
-                        m_dtpStartTime.Value = DateTime.Parse(m_dtGraphDataTable.Rows[0]["CaptureMoment"].ToString());
-                        m_dtpEndDate.Value = DateTime.Parse(m_dtGraphDataTable.Rows[m_dtGraphDataTable.Rows.Count - 1]["CaptureMoment"].ToString());
-                        m_dtpEndTime.Value = DateTime.Parse(m_dtGraphDataTable.Rows[m_dtGraphDataTable.Rows.Count - 1]["CaptureMoment"].ToString());
 
                         if (m_dtGraphDataTable.Rows.Count > 0)
                         {
+                            m_dtpStartDate.Value = DateTime.Parse(m_dtGraphDataTable.Rows[0]["CaptureMoment"].ToString());
+                            m_dtpStartTime.Value = DateTime.Parse(m_dtGraphDataTable.Rows[0]["CaptureMoment"].ToString());
+                            m_dtpEndDate.Value = DateTime.Parse(m_dtGraphDataTable.Rows[m_dtGraphDataTable.Rows.Count - 1]["CaptureMoment"].ToString());
+                            m_dtpEndTime.Value = DateTime.Parse(m_dtGraphDataTable.Rows[m_dtGraphDataTable.Rows.Count - 1]["CaptureMoment"].ToString());
                             CreateGraph();
                         }
                         else
@@ -194,7 +194,7 @@ namespace HARDMonitor
         {
             try
             {
-                m_lblParamName.Text = m_lboxAvailableColumns.SelectedItem.ToString();
+                m_lblParamName.Text = Convert.ToString(m_lboxAvailableColumns.SelectedItem);
                 
                 if (m_RandomColorsCheckBox.Checked == true)
                 {
@@ -309,6 +309,7 @@ namespace HARDMonitor
             // SET PANEL TITLE
             myPane.Title.Text = m_GraphPseudoTable.TableName;
             myPane.Y2Axis.IsVisible = false;
+            myPane.Y2Axis.Title.Text = "";
             // SET Y AXIS
             myPane.YAxis.Scale.MaxAuto = true;
             myPane.Y2Axis.Scale.MaxAuto = true;
@@ -339,9 +340,9 @@ namespace HARDMonitor
             
             if (i > 0)
             {
-                if ((DateTime.Parse( m_dtGraphDataTable.Rows[i]["CaptureMoment"].ToString()) - DateTime.Parse(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"].ToString())).Minutes > 0)
+                if ((DateTime.Parse( m_dtGraphDataTable.Rows[i]["CaptureMoment"].ToString()) - DateTime.Parse(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"].ToString())).TotalMinutes >= 1)
                 {
-                    intCorrectSeconds = ((DateTime.Parse(m_dtGraphDataTable.Rows[i]["CaptureMoment"].ToString()) - DateTime.Parse(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"].ToString())).Minutes) * 60
+                    intCorrectSeconds = ((int)(DateTime.Parse(m_dtGraphDataTable.Rows[i]["CaptureMoment"].ToString()) - DateTime.Parse(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"].ToString())).TotalMinutes) * 60
                         + ((DateTime.Parse(m_dtGraphDataTable.Rows[i]["CaptureMoment"].ToString()) - DateTime.Parse(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"].ToString())).Seconds);
                 }
                 else
@@ -368,13 +369,13 @@ namespace HARDMonitor
             {
                 if (!m_boolIsYAxisSet)
                 {
-                    if (m_arrGraphParamaterArray[0].m_strParamName.Contains("CPU") || m_arrGraphParamaterArray[0].m_strParamName.Contains("Processor"))
+                    if (m_arrGraphParamaterArray[i].m_strParamName.Contains("CPU") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Processor"))
                     {
                         m_paramzgcGraphPanel.YAxis.Title.Text = "CPU Load (%)";
                         m_boolIsYAxisSet = true;
                     }
 
-                    else if (m_arrGraphParamaterArray[0].m_strParamName.Contains("(KB/s)") || m_arrGraphParamaterArray[0].m_strParamName.Contains("Network"))
+                    else if (m_arrGraphParamaterArray[i].m_strParamName.Contains("(KB/s)") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Network"))
                     {
                         m_paramzgcGraphPanel.YAxis.Title.Text = "(KB/s)";
                         m_boolIsYAxisSet = true;
@@ -479,6 +480,8 @@ namespace HARDMonitor
         {
             string formula = paramFormulaText.Replace(" ", String.Empty);
                     formula = formula.Replace("'", String.Empty);
+                    if (formula.LastIndexOf("*") < 0)
+                        return false;
                     formula = formula.Substring(formula.LastIndexOf("*"), formula.Length - (formula.LastIndexOf("*")));
                     if (formula.IndexOf("*100") >= 0)
                         return true;
@@ -536,7 +539,7 @@ namespace HARDMonitor
                         curveText = "(GB)";
                         ammount = ammount / (1024 * 1024);
                     }
-                    if (ammount > 1024)
+                    else if (ammount > 1024)
                     {
                         curveText = "(MB)";
                         ammount = ammount / 1024;

@@ -48,6 +48,7 @@ namespace HARDMonitor
 
         private Hashtable m_htComputerComponents;
         private Hashtable m_htOnlineComputersMap;
+        private Hashtable m_htModifiedSettings;
         private LogSettings.FormulaManager[] m_availableFormulas;
         private int m_intLastSelectedComputerIndex = -1;
         private bool m_boolSaveCanceledForLastItem = false;
@@ -84,6 +85,7 @@ namespace HARDMonitor
 
             m_htComputerComponents = new Hashtable();
             m_htOnlineComputersMap = new Hashtable();
+            m_htModifiedSettings = new Hashtable();
         }
 
         /// <summary>
@@ -99,7 +101,7 @@ namespace HARDMonitor
             listViewComputerList.SmallImageList = imglstIcons;
             try
             {
-                m_availableFormulas = DatabaseManager.Instance.GetAllFormulaManagerFromDatabase();
+                m_availableFormulas = DatabaseManager.Instance.GetAllFormulaManagerFromDatabase() ?? new LogSettings.FormulaManager[0];
                 PopulateComputers(DatabaseManager.Instance.GetInformationForAllKnownComputers());
             }
             catch (Exception)
@@ -128,6 +130,11 @@ namespace HARDMonitor
         {
             listViewComputerList.ItemCheck -= new ItemCheckEventHandler(listViewComputerList_ItemCheck);
             listViewComputerList.Columns.Clear();
+            foreach (ListViewItem lviShown in listViewComputerList.Items)
+            {
+                if (lviShown.Tag != null && (lviShown.Tag as SettingsState).SettingsModified)
+                    m_htModifiedSettings[lviShown.Text] = lviShown.Tag;
+            }
             listViewComputerList.Items.Clear();
             listViewComputerList.Columns.Insert(0, "Identificator", 140, HorizontalAlignment.Center);
             if (computersList != null)
@@ -156,6 +163,12 @@ namespace HARDMonitor
                         }
                     }
                     lviItem.Tag = new SettingsState(logSettingsArray);
+                    if (m_htModifiedSettings.ContainsKey(computersList[i].ComputerIdentificator))
+                    {
+                        lviItem.Tag = m_htModifiedSettings[computersList[i].ComputerIdentificator];
+                        lviItem.Checked = (lviItem.Tag as SettingsState).Settings != null;
+                        m_htModifiedSettings.Remove(computersList[i].ComputerIdentificator);
+                    }
                     if (m_htOnlineComputersMap.ContainsKey(computersList[i].ComputerIdentificator))
                     {
                         lviItem.ImageIndex = Convert.ToInt32((m_htOnlineComputersMap[computersList[i].ComputerIdentificator]));
@@ -286,7 +299,7 @@ namespace HARDMonitor
                     }
                     if (arlComps.Count > 0)
                     {
-                        m_htOnlineComputersMap.Add(computerIdentificator, 0);
+                        m_htOnlineComputersMap[computerIdentificator] = 0;
                         m_htComputerComponents.Add(computerIdentificator, (ComputerComponent[])arlComps.ToArray(typeof(ComputerComponent)));
                     }
                     Cursor.Current = Cursors.Default;
@@ -427,7 +440,7 @@ namespace HARDMonitor
                     CreateCache(computerIdentificator);
                 }
                 ArrayList arlSettingsComponents = new ArrayList();
-                foreach (ComputerComponent cc in (ComputerComponent[])m_htComputerComponents[computerIdentificator])
+                foreach (ComputerComponent cc in (ComputerComponent[])m_htComputerComponents[computerIdentificator] ?? new ComputerComponent[0])
                 {
                     if (m_availableFormulas[intFormulaIndex].Description.Contains("CPU") && cc.Type == ComputerComponentType.Processor)
                     {
@@ -458,6 +471,7 @@ namespace HARDMonitor
             if (listViewComputerList.SelectedItems.Count != 0)
             {
                 DatabaseManager.Instance.DeleteComputerFromDatabase(listViewComputerList.SelectedItems[0].Text);
+                listViewComputerList.SelectedItems[0].Tag = null;
                 m_intLastSelectedComputerIndex = -1;
                 PopulateComputers(DatabaseManager.Instance.GetInformationForAllKnownComputers(textBox2.Text));
                 foreach (Control ctrl in groupBox1.Controls)
@@ -555,14 +569,18 @@ namespace HARDMonitor
 
         private void textBox2_Enter(object sender, EventArgs e)
         {
+            Font fntPrevious = textBox2.Font;
             textBox2.Font = new Font("Microsoft Sans Serif", 9F, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
+            fntPrevious.Dispose();
             textBox2.TextChanged += new EventHandler(textBox2_TextChanged);
         }
 
         private void textBox2_Leave(object sender, EventArgs e)
         {
             textBox2.TextChanged -= new EventHandler(textBox2_TextChanged);
+            Font fntPrevious = textBox2.Font;
             textBox2.Font = new Font("Microsoft Sans Serif", 9F, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Point, (byte)0);
+            fntPrevious.Dispose();
         }
 
         private void textBox2_TextChanged(object sender, EventArgs e)
@@ -593,6 +611,7 @@ namespace HARDMonitor
         private void btnSaveSettings_Click(object sender, EventArgs e)
         {
             bool itemSaveDesired = false;
+            PopulateComputers(DatabaseManager.Instance.GetInformationForAllKnownComputers());
 
             foreach (ListViewItem parentItem in listViewComputerList.Items)
             {

@@ -20,11 +20,11 @@ namespace HARDMonitor.Tests
             DatabaseManager.Instance.SaveComputerLogSettings("graph-host", new[] {
                 new LogSettings(formulas[0], new[] { new LogSettings.ComponentManager("CPU A", "Win32_PerfRawData_PerfOS_Processor.Name='0'", "CPULoad_0") }),
                 new LogSettings(formulas[1], new[] { new LogSettings.ComponentManager("eth9", "Win32_PerfRawData_Tcpip_NetworkInterface.Name='eth9'", "NetworkBytesReceived_0") }) });
-            // Ten values every 5 seconds (the log interval), the service stopped for ten minutes, then three more.
+            // Ten values every 5 seconds (the log interval), the service stopped for an hour, then three more.
             for (int i = 0; i < 13; i++)
             {
                 database.Execute("INSERT INTO [graph-host] (CaptureMoment, CPULoad_0, NetworkBytesReceived_0) VALUES (@Moment, @Cpu, @Received)",
-                    "@Moment", Start.AddSeconds(5 * i + (i >= 10 ? 600 : 0)), "@Cpu", 10.0 * i, "@Received", 1024.0);
+                    "@Moment", Start.AddSeconds(5 * i + (i >= 10 ? 3600 : 0)), "@Cpu", 10.0 * i, "@Received", 1024.0);
             }
         }
 
@@ -80,7 +80,25 @@ namespace HARDMonitor.Tests
                 Assert.Equal(new double[] { 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 0, 0, 100, 110, 120 }, Enumerable.Range(0, 15).Select(i => cpu.Points[i].Y));
                 Assert.Equal(new XDate(Start.AddSeconds(50)).XLDate, cpu.Points[10].X, 6);
                 Assert.All(Enumerable.Range(0, 15).Where(i => i != 10 && i != 11), i => Assert.Equal(204.8, network.Points[i].Y, 6));
+
+                // Without the CPU item the network curve moves to the Y axis.
+                FormAccess.Get<ListBox>(form, "m_lboxAddedColumns").SelectedIndex = 0;
+                FormAccess.Get<Button>(form, "m_btnRemoveColumn").PerformClick();
+                pane = Generate(form);
+                Assert.Equal("(KB/s)", pane.YAxis.Title.Text);
+                Assert.False(((LineItem)pane.CurveList.Single()).IsY2Axis);
             }
+        }
+
+        [Fact]
+        public void DataCollectorFindsTheComputerOnItsOwnConnectionAndNoFormulaForAnUnloggedColumn()
+        {
+            GraphDataCollector collector = new GraphDataCollector(null);
+            int computerID = collector.GetIDForComputerIdentificator("graph-host");
+
+            Assert.True(computerID > 0);
+            Assert.Equal("", collector.GetFormulaForReadColumnNameAndComputerID(computerID, "CPULoad_9"));
+            collector.CloseDatabaseConnection();
         }
 
         [Fact]

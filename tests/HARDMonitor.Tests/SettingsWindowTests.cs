@@ -55,6 +55,7 @@ namespace HARDMonitor.Tests
         {
             DatabaseManager.Instance.AddComputerToDatabase("search-alpha", "", "", "", false);
             DatabaseManager.Instance.AddComputerToDatabase("search-beta", "", "", "", false);
+            DatabaseManager.Instance.AddComputerToDatabase("127.0.0.2", "", "", "", false);
 
             using (frmHARDMonitorSettings form = ShowSettings())
             {
@@ -67,7 +68,17 @@ namespace HARDMonitor.Tests
                 searchKey.Text = "alpha";
 
                 Assert.Equal(new[] { "search-alpha" }, ComputerList(form).Items.Cast<ListViewItem>().Select(item => item.Text).ToArray());
+
+                // A computer checked before the search keeps its unsaved settings, also when hidden at Save.
+                searchKey.Text = "";
+                ComputerList(form).Items["127.0.0.2"].Checked = true;
+                searchKey.Text = "beta";
+                searchKey.Text = "";
+                Assert.True(ComputerList(form).Items["127.0.0.2"].Checked);
+                searchKey.Text = "alpha";
+                FormAccess.ClickAndAnswer(FormAccess.Get<Button>(form, "btnSaveSettings"), ConfirmMessageBox);
             }
+            Assert.Equal(3, DatabaseManager.Instance.GetLogSettingsArray("127.0.0.2").Length);
         }
 
         [Fact]
@@ -186,6 +197,8 @@ namespace HARDMonitor.Tests
 
                 Select(form, "unreachable-host");
                 Assert.Equal(1, ComputerList(form).Items["unreachable-host"].ImageIndex);
+                Assert.Empty(tree.Nodes);
+                ComputerList(form).Items["unreachable-host"].Checked = true;
                 Assert.Empty(tree.Nodes);
             }
         }
