@@ -1,13 +1,11 @@
 namespace HARDMonitor
 {
 	/// <summary>
-	/// Authentication used when connecting to a computer; each value is known under two names.
+	/// Authentication used when connecting to a computer.
 	/// </summary>
 	public enum AuthenticationProtocol
 	{
-		NTLM,
-		Kerberos,
-		WindowsNtLanManager = NTLM,
-		WindowsKerberos = Kerberos
+		WindowsNtLanManager,
+		WindowsKerberos
 	}
 }

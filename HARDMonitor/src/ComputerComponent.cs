@@ -49,11 +49,11 @@ namespace HARDMonitor
 			{
 				switch (computerInformation.HandshakeAuthenticationProtocol)
 				{					
-					case AuthenticationProtocol.NTLM:
+					case AuthenticationProtocol.WindowsNtLanManager:
 						connectionOptions.Authority = "NTLMDomain:";
 						connectionOptions.Impersonation = ImpersonationLevel.Default;
 						break;
-					case AuthenticationProtocol.Kerberos:
+					case AuthenticationProtocol.WindowsKerberos:
 						connectionOptions.Authority = "Kerberos:";
 						connectionOptions.Impersonation = ImpersonationLevel.Impersonate;
 						break;

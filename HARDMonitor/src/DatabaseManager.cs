@@ -95,7 +95,7 @@ namespace HARDMonitor
                             _sqlReader.IsDBNull(1) ? string.Empty : _sqlReader.GetString(1),
                             _sqlReader.IsDBNull(2) ? string.Empty : _sqlReader.GetString(2),
                             _sqlReader.IsDBNull(3) ? string.Empty : _sqlReader.GetString(3),
-                            _sqlReader.GetBoolean(4) ? AuthenticationProtocol.Kerberos : AuthenticationProtocol.NTLM));
+                            _sqlReader.GetBoolean(4) ? AuthenticationProtocol.WindowsKerberos : AuthenticationProtocol.WindowsNtLanManager));
                     }
                 }
                 _sqlComm.Dispose();

@@ -112,7 +112,7 @@ namespace HARDMonitor.Tests
                 Assert.Null(DatabaseManager.Instance.GetComputerInformation("cancelled-host"));
                 ComputerInformation added = DatabaseManager.Instance.GetComputerInformation("added-host");
                 Assert.Equal(new[] { "corp", "bob", "secret" }, new[] { added.Domain, added.Username, added.Password });
-                Assert.Equal(AuthenticationProtocol.Kerberos, added.HandshakeAuthenticationProtocol);
+                Assert.Equal(AuthenticationProtocol.WindowsKerberos, added.HandshakeAuthenticationProtocol);
             }
         }
 
@@ -128,7 +128,7 @@ namespace HARDMonitor.Tests
                 ComboBox authentication = FormAccess.Get<ComboBox>(form, "comboBoxAuthentication");
                 Button editCancel = FormAccess.Get<Button>(form, "btnEditCancel");
                 Assert.Equal("corp", domain.Text);
-                Assert.Equal(AuthenticationProtocol.NTLM, authentication.SelectedItem);
+                Assert.Equal(AuthenticationProtocol.WindowsNtLanManager, authentication.SelectedItem);
                 Assert.False(domain.Enabled);
 
                 editCancel.PerformClick();
@@ -147,7 +147,7 @@ namespace HARDMonitor.Tests
             ComputerInformation stored = DatabaseManager.Instance.GetComputerInformation("info-host");
             Assert.Equal("other", stored.Domain);
             Assert.Equal("bob", stored.Username);
-            Assert.Equal(AuthenticationProtocol.Kerberos, stored.HandshakeAuthenticationProtocol);
+            Assert.Equal(AuthenticationProtocol.WindowsKerberos, stored.HandshakeAuthenticationProtocol);
         }
 
         [Fact]
