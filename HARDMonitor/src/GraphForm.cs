@@ -200,9 +200,9 @@ namespace HARDMonitor
                 {
                     if (m_lboxAvailableColumns.SelectedItem != null && m_lboxAddedColumns.Items.IndexOf(m_lboxAvailableColumns.SelectedItem.ToString()) < 0)
                     {
-                        System.Random logColor = new System.Random();
-                        int IDLogColor = logColor.Next(m_RandomCurveColors.Length);
-                        InsertNewParameterToArray(m_RandomCurveColors[IDLogColor], m_RandomCurveColors[IDLogColor]);
+                        System.Random rndCurveColor = new System.Random();
+                        int intCurveColorIndex = rndCurveColor.Next(m_RandomCurveColors.Length);
+                        InsertNewParameterToArray(m_RandomCurveColors[intCurveColorIndex], m_RandomCurveColors[intCurveColorIndex]);
                         
                         m_lboxAddedColumns.Items.Add(m_lboxAvailableColumns.SelectedItem);
                     }
@@ -334,7 +334,7 @@ namespace HARDMonitor
             m_zgMainZedGraph.AxisChange();
         }
 
-        private void CorrectGraphGapForServiceShutdown(ZedGraph.PointPairList m_pplCurrentParamaterPointList, int i)
+        private void CorrectGraphGapForServiceShutdown(ZedGraph.PointPairList paramPointList, int i)
         {
             int intCorrectSeconds = 0;
             
@@ -352,18 +352,18 @@ namespace HARDMonitor
 
                 if ((intCorrectSeconds >= (2 * m_intLogInterval)) && (intCorrectSeconds <= (3 * m_intLogInterval)))
                 {
-                    m_pplCurrentParamaterPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
+                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
                 }
 
                 if (intCorrectSeconds >= (3 * m_intLogInterval))
                 {
-                    m_pplCurrentParamaterPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"]).AddSeconds(m_intLogInterval)),0.0));
-                    m_pplCurrentParamaterPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
+                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"]).AddSeconds(m_intLogInterval)),0.0));
+                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
                 }
             }
         }
 
-        private void EnableSelectiveYaxisDisplay(GraphPane m_paramzgcGraphPanel)
+        private void EnableSelectiveYaxisDisplay(GraphPane paramGraphPane)
         {
             for (int i = 0; i < m_arrGraphParamaterArray.Length; i++)
             {
@@ -371,37 +371,37 @@ namespace HARDMonitor
                 {
                     if (m_arrGraphParamaterArray[i].m_strParamName.Contains("CPU") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Processor"))
                     {
-                        m_paramzgcGraphPanel.YAxis.Title.Text = "CPU Load (%)";
+                        paramGraphPane.YAxis.Title.Text = "CPU Load (%)";
                         m_boolIsYAxisSet = true;
                     }
 
                     else if (m_arrGraphParamaterArray[i].m_strParamName.Contains("(KB/s)") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Network"))
                     {
-                        m_paramzgcGraphPanel.YAxis.Title.Text = "(KB/s)";
+                        paramGraphPane.YAxis.Title.Text = "(KB/s)";
                         m_boolIsYAxisSet = true;
                     }
                 }
 
                 if (i>=1 && !m_boolIsY2AxisSet)
                 {
-                    if (m_paramzgcGraphPanel.YAxis.Title.Text == "CPU Load (%)")
+                    if (paramGraphPane.YAxis.Title.Text == "CPU Load (%)")
                     {
                         if (m_arrGraphParamaterArray[i].m_strParamName.Contains("(KB/s)") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Network"))
                         {
-                            m_paramzgcGraphPanel.Y2Axis.Title.Text = "(KB/s)";
-                            m_paramzgcGraphPanel.Y2Axis.IsVisible = true; 
-                            m_paramzgcGraphPanel.Y2Axis.Scale.Align = AlignP.Inside;
+                            paramGraphPane.Y2Axis.Title.Text = "(KB/s)";
+                            paramGraphPane.Y2Axis.IsVisible = true; 
+                            paramGraphPane.Y2Axis.Scale.Align = AlignP.Inside;
                         }
                     }
-                    else if (m_paramzgcGraphPanel.YAxis.Title.Text == "(KB/s)")
+                    else if (paramGraphPane.YAxis.Title.Text == "(KB/s)")
                     {
                         if (m_arrGraphParamaterArray[i].m_strParamName.Contains("CPU") || m_arrGraphParamaterArray[i].m_strParamName.Contains("Processor"))
                         {
-                            m_paramzgcGraphPanel.Y2Axis.Title.Text = "CPU Load (%)";
-                            m_paramzgcGraphPanel.Y2Axis.IsVisible = true;
-                            m_paramzgcGraphPanel.Y2Axis.Scale.Align = AlignP.Inside;
-                            m_paramzgcGraphPanel.Y2Axis.Scale.Min = 0;
-                            m_paramzgcGraphPanel.Y2Axis.Scale.Max = 100;
+                            paramGraphPane.Y2Axis.Title.Text = "CPU Load (%)";
+                            paramGraphPane.Y2Axis.IsVisible = true;
+                            paramGraphPane.Y2Axis.Scale.Align = AlignP.Inside;
+                            paramGraphPane.Y2Axis.Scale.Min = 0;
+                            paramGraphPane.Y2Axis.Scale.Max = 100;
                         }
                     }
 
@@ -493,7 +493,7 @@ namespace HARDMonitor
         {
             try
             {
-                ZedGraph.PointPairList m_pplParamPointList = new PointPairList();
+                ZedGraph.PointPairList pplParamPointList = new PointPairList();
 
                 System.Globalization.CultureInfo cultInfo = System.Globalization.CultureInfo.InstalledUICulture;
                 ni = (System.Globalization.NumberFormatInfo)cultInfo.NumberFormat.Clone();
@@ -502,7 +502,7 @@ namespace HARDMonitor
                 double ammount = 0.0;
                 for (int i = 0; i < m_dtGraphDataTable.Rows.Count; i++)
                 {
-                    PointPair m_pairValue = null;
+                    PointPair pairValue = null;
 
                     if (computeAverageOnLogInterval)
                     {
@@ -514,7 +514,7 @@ namespace HARDMonitor
                         {
                             ammount += double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni);
                         }
-                        m_pairValue = new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])), 
+                        pairValue = new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])), 
                             (double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni) / m_intLogInterval), 
                             str);
                     }
@@ -522,13 +522,13 @@ namespace HARDMonitor
                     {
                         string str = string.Format("Value {0:#.##} at the time {1}.", double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni), Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"]));
 
-                        m_pairValue = new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])), 
+                        pairValue = new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])), 
                             double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni), str);
                     }
 
-                    CorrectGraphGapForServiceShutdown(m_pplParamPointList, i);
+                    CorrectGraphGapForServiceShutdown(pplParamPointList, i);
 
-                    m_pplParamPointList.Add(m_pairValue);
+                    pplParamPointList.Add(pairValue);
                 }
 
                 if (paramCurveName.Contains("(KB/s)") || paramCurveName.Contains("Network"))
@@ -544,46 +544,46 @@ namespace HARDMonitor
                         curveText = "(MB)";
                         ammount = ammount / 1024;
                     }
-                    LineItem m_litGenericCurve = m_zgMainZedGraph.GraphPane.AddCurve(
+                    LineItem litGenericCurve = m_zgMainZedGraph.GraphPane.AddCurve(
                         paramCurveName + string.Format(" - Totals {0:#.##} " + curveText, ammount), 
-                        m_pplParamPointList, 
+                        pplParamPointList, 
                         Color.FromName(paramCurveColor), 
                         SymbolType.Circle);
 
                     if (m_zgMainZedGraph.GraphPane.Y2Axis.Title.Text.Contains("(KB/s)") || m_zgMainZedGraph.GraphPane.Y2Axis.Title.Text.Contains("Network"))
                     {
-                        m_litGenericCurve.IsY2Axis = true;
+                        litGenericCurve.IsY2Axis = true;
                     }
 
                     if (m_ShowSymbolsCheckBox.Checked == true)
                     {
-                        m_litGenericCurve.Symbol.Size = 2;
+                        litGenericCurve.Symbol.Size = 2;
                     }
                     else
                     {
-                        m_litGenericCurve.Symbol.Size = 0;
+                        litGenericCurve.Symbol.Size = 0;
                     }
 
-                    m_litGenericCurve.Line.Width = 1.5F;
+                    litGenericCurve.Line.Width = 1.5F;
                 }
                 else if (paramCurveName.Contains("CPU") || paramCurveName.Contains("Processor"))
                 {
-                    LineItem m_litGenericCurve = m_zgMainZedGraph.GraphPane.AddCurve(paramCurveName, m_pplParamPointList, Color.FromName(paramCurveColor), SymbolType.Circle);
+                    LineItem litGenericCurve = m_zgMainZedGraph.GraphPane.AddCurve(paramCurveName, pplParamPointList, Color.FromName(paramCurveColor), SymbolType.Circle);
                     if (m_zgMainZedGraph.GraphPane.Y2Axis.Title.Text.Contains("CPU") || m_zgMainZedGraph.GraphPane.Y2Axis.Title.Text.Contains("Processor"))
                     {
-                        m_litGenericCurve.IsY2Axis = true;
+                        litGenericCurve.IsY2Axis = true;
                     }
 
                     if (m_ShowSymbolsCheckBox.Checked == true)
                     {
-                        m_litGenericCurve.Symbol.Size = 2;
+                        litGenericCurve.Symbol.Size = 2;
                     }
                     else
                     {
-                        m_litGenericCurve.Symbol.Size = 0;
+                        litGenericCurve.Symbol.Size = 0;
                     }
 
-                    m_litGenericCurve.Line.Width = 1.5F;
+                    litGenericCurve.Line.Width = 1.5F;
                 }
 
                 m_zgMainZedGraph.IsAutoScrollRange = true;
