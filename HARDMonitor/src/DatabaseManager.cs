@@ -28,7 +28,7 @@ namespace HARDMonitor
 
         DatabaseManager()
         {
-            string strAssemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location.ToString();
+            string strAssemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
             strAssemblyPath = strAssemblyPath.Substring(0, strAssemblyPath.LastIndexOf("\\") + 1);
             configFile = new ConfigFile(strAssemblyPath + "Settings.txt");
             m_sqlconnDatabaseConnection = new SqlConnection(configFile.ConnectionString);

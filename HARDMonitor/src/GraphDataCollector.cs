@@ -27,7 +27,7 @@ namespace HARDMonitor
 	    {
             try
             {
-                string strAssemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location.ToString();
+                string strAssemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
                 strAssemblyPath = strAssemblyPath.Substring(0, strAssemblyPath.LastIndexOf("\\") + 1);
                 m_objConfigFile = new ConfigFile(strAssemblyPath + "Settings.txt");
 

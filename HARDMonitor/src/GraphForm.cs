@@ -352,13 +352,13 @@ namespace HARDMonitor
 
                 if ((intCorrectSeconds >= (2 * m_intLogInterval)) && (intCorrectSeconds <= (3 * m_intLogInterval)))
                 {
-                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
+                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
                 }
 
                 if (intCorrectSeconds >= (3 * m_intLogInterval))
                 {
                     paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 1]["CaptureMoment"]).AddSeconds(m_intLogInterval)),0.0));
-                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i - 0]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
+                    paramPointList.Add(new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"]).AddSeconds(-m_intLogInterval)), 0.0));
                 }
             }
         }
@@ -424,9 +424,7 @@ namespace HARDMonitor
 
         private DateTime GetGraphStartDateFomUI()
         {
-            DateTime tempDate = m_dtpStartDate.Value;
-            DateTime graphStartDate = new DateTime(tempDate.Year, m_dtpStartDate.Value.Month, m_dtpStartDate.Value.Day, m_dtpStartTime.Value.Hour, m_dtpStartTime.Value.Minute, m_dtpStartTime.Value.Second);
-            return graphStartDate;
+            return new DateTime(m_dtpStartDate.Value.Year, m_dtpStartDate.Value.Month, m_dtpStartDate.Value.Day, m_dtpStartTime.Value.Hour, m_dtpStartTime.Value.Minute, m_dtpStartTime.Value.Second);
         }
 
         private void RemoveParameterFromArray()
@@ -495,8 +493,7 @@ namespace HARDMonitor
             {
                 ZedGraph.PointPairList pplParamPointList = new PointPairList();
 
-                System.Globalization.CultureInfo cultInfo = System.Globalization.CultureInfo.InstalledUICulture;
-                ni = (System.Globalization.NumberFormatInfo)cultInfo.NumberFormat.Clone();
+                ni = (System.Globalization.NumberFormatInfo)System.Globalization.CultureInfo.InstalledUICulture.NumberFormat.Clone();
                 // ADD POINT PAIRS TO THE LIST
 
                 double ammount = 0.0;
@@ -507,15 +504,15 @@ namespace HARDMonitor
                     if (computeAverageOnLogInterval)
                     {
                         string str = string.Format("Value {0:#.##} at the time {1}.",
-                            (((double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni)) / m_intLogInterval)),
-                            (Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])));
+                            double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni) / m_intLogInterval,
+                            Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"]));
 
                         if (paramCurveName.Contains("(KB/s)") || paramCurveName.Contains("Network"))
                         {
                             ammount += double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni);
                         }
                         pairValue = new PointPair(new ZedGraph.XDate(Convert.ToDateTime(m_dtGraphDataTable.Rows[i]["CaptureMoment"])), 
-                            (double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni) / m_intLogInterval), 
+                            double.Parse(m_dtGraphDataTable.Rows[i][paramColumnName].ToString(), ni) / m_intLogInterval, 
                             str);
                     }
                     else

@@ -171,7 +171,7 @@ namespace HARDMonitor
                     }
                     if (m_htOnlineComputersMap.ContainsKey(computersList[i].ComputerIdentificator))
                     {
-                        lviItem.ImageIndex = Convert.ToInt32((m_htOnlineComputersMap[computersList[i].ComputerIdentificator]));
+                        lviItem.ImageIndex = Convert.ToInt32(m_htOnlineComputersMap[computersList[i].ComputerIdentificator]);
                     }
                     listViewComputerList.Items.Add(lviItem);
                 }
@@ -423,7 +423,7 @@ namespace HARDMonitor
             }
             if (arlSettings.Count == 0)
                 return null;
-            return (LogSettings[])(arlSettings.ToArray(typeof(LogSettings)));
+            return (LogSettings[])arlSettings.ToArray(typeof(LogSettings));
         }
         /// <summary>
         /// Gets the full log settings.
@@ -458,7 +458,7 @@ namespace HARDMonitor
             }
             if (arlSettings.Count == 0)
                 return null;
-            return (LogSettings[])(arlSettings.ToArray(typeof(LogSettings)));
+            return (LogSettings[])arlSettings.ToArray(typeof(LogSettings));
         }
 
         /// <summary>

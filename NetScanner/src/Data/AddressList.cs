@@ -29,8 +29,7 @@ namespace NetScanner.Data
 		{
 			ArrayList list = new ArrayList();
 
-			DataTable dt = new DataTable();
-			using(dt)
+			using(DataTable dt = new DataTable())
 			{
 				dt.ReadXmlSchema(xmlFileName);
 				dt.ReadXml(xmlFileName);
